@@ -110,13 +110,13 @@ namespace ElriTra
                     switch (MyGlobal.cpType)
                     {
                         case ("0"): { break; }
-                        case ("2"): { Program.Send_FileTxt2COM_2(OldFileName); break; }
-                        case ("3"): { Program.Send_FileTxt2COM_3(OldFileName); break; }
-                        case ("4"): { Program.Send_FileTxt2COM_4(OldFileName); break; }
-                        case ("5"): { Program.Send_FileTxt2COM_5(OldFileName); break; }
-                        case ("6"): { Program.Send_FileTxt2COM_6(OldFileName); break; }
-                        case ("7"): { Program.Send_FileTxt2COM_7(OldFileName); break; }
-                        default: { Program.Send_FileTxt2COM_1(OldFileName); break; }
+                        case ("2"): { Program.Send_AmpTxt2COM_2(OldFileName); break; }
+                        case ("3"): { Program.Send_AmpTxt2COM_3(OldFileName); break; }
+                        case ("4"): { Program.Send_AmpTxt2COM_4(OldFileName); break; }
+                        case ("5"): { Program.Send_AmpTxt2COM_5(OldFileName); break; }
+                        case ("6"): { Program.Send_AmpTxt2COM_6(OldFileName); break; }
+                        case ("7"): { Program.Send_AmpTxt2COM_7(OldFileName); break; }
+                        default: { Program.Send_AmpTxt2COM_1(OldFileName); break; }
                     }
                     cText1.Text = "@" + Directory.GetCurrentDirectory().ToLower().Trim();
                     cText2.Text = OldFileName;

@@ -8,7 +8,7 @@ using System.Text;
 
 namespace ElriTra
 {
-    static class Program
+    static partial class Program
     {
 
         [STAThread]
@@ -533,9 +533,7 @@ static void Main(string[] args)
                     }
                 case "M":
                     {
-                        Application.EnableVisualStyles();
-                        Application.SetCompatibleTextRenderingDefault(false);
-                        Application.Run(new Form1());
+                        MainWindow();
                         break;
                     }
 

@@ -7,23 +7,7 @@ using System.Media;
 
 namespace ElriTra
 {
-    /// <summary>
-    /// Settings shared by both classes. cpCom is appended to "COM" to name the serial port, cpType
-    /// picks the send format in AmpTime2_Tick, and txtwrite is the log file that every send appends
-    /// to.
-    /// </summary>
-    static class MyGlobal
-    {
-        public static int com_port = 1;
-        public static int com_speed = 9600;
-        public static string cpCom = "2";
-        public static string cpFlag = "S";
-        public static string cpType = "1";
-        public static string cpFileText = "txt.txt";
-        public static bool cComStatus = true;
-        public static string txtwrite = "codelight.txt";
-    }
-    static class Program
+    static partial class Program
     {
         /// <summary>
         /// ได้รับคำสั่งในรูปแบบ (COM,Flag,Type , text) ENTER
@@ -38,7 +22,7 @@ namespace ElriTra
         /// (20) S   AMPVALLEIXX
         /// </summary>
         [STAThread]
-        static void Main()
+        static void MainWindow()
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
@@ -58,24 +42,14 @@ namespace ElriTra
             MessageBox.Show(str);
         }
         /// <summary>
-        /// Opens the log in Notepad only when the file exists and has at least two lines.
-        /// </summary>
-        public static void TxtReverse(string txtStr)
-        {
-            if (!File.Exists(txtStr)) { return; }
-            if (File.ReadAllLines(txtStr).Length < 2) { return; }
-            Array.Reverse(File.ReadAllLines(txtStr));
-            System.Diagnostics.Process.Start("notepad.exe", txtStr);
-        }
-        /// <summary>
         /// Format 1 sends the file's first line one character at a time on a port opened here. It
         /// pauses 500 ms after characters 0, 10, 20 and so on, plus once at the end, so a
         /// 25-character line waits four times, 2 s in all. The port is closed even when the file is
         /// missing.
         /// </summary>
-        public static void Send_FileTxt2COM_1(string asFile)
+        public static void Send_AmpTxt2COM_1(string asFile)
         {
-            SerialPort OutCOM = new SerialPort("COM" + MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
+            SerialPort OutCOM = new SerialPort(MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
             OutCOM.Handshake = Handshake.None;
             OutCOM.Open();
 
@@ -100,9 +74,9 @@ namespace ElriTra
         /// "AMPHU_X", sends both. Callers pass only lines of at least 7 characters, which
         /// Substring(7) needs.
         /// </summary>
-        public static void Send_FileTxt2COM_2(string asFile)
+        public static void Send_AmpTxt2COM_2(string asFile)
         {
-            SerialPort OutCOM = new SerialPort("COM" + MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
+            SerialPort OutCOM = new SerialPort(MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
             if (File.Exists(asFile))
             {
                 System.IO.File.AppendAllText(MyGlobal.txtwrite, asFile + ">>" + ReadTxtFile(asFile) + Environment.NewLine);
@@ -119,9 +93,9 @@ namespace ElriTra
         /// exactly "1". The line is read untrimmed, so "AMPTxt1" with a trailing space counts as
         /// close.
         /// </summary>
-        public static void Send_FileTxt2COM_3(string asFile)
+        public static void Send_AmpTxt2COM_3(string asFile)
         {
-            SerialPort OutCOM = new SerialPort("COM" + MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
+            SerialPort OutCOM = new SerialPort(MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
             if (File.Exists(asFile))
             {
                 File.AppendAllText(MyGlobal.txtwrite, asFile + ">>" + ReadTxtFile(asFile) + Environment.NewLine);
@@ -136,9 +110,9 @@ namespace ElriTra
         /// <summary>
         /// Format 4 sends "A1" for "1", otherwise "0".
         /// </summary>
-        public static void Send_FileTxt2COM_4(string asFile)
+        public static void Send_AmpTxt2COM_4(string asFile)
         {
-            SerialPort OutCOM = new SerialPort("COM" + MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
+            SerialPort OutCOM = new SerialPort(MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
             if (File.Exists(asFile))
             {
                 File.AppendAllText(MyGlobal.txtwrite, asFile + ">>" + ReadTxtFile(asFile) + Environment.NewLine);
@@ -148,9 +122,9 @@ namespace ElriTra
                 OutCOM.Close();
             }
         }
-        public static void Send_FileTxt2COM_5(string asFile)
+        public static void Send_AmpTxt2COM_5(string asFile)
         {
-            SerialPort OutCOM = new SerialPort("COM" + MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
+            SerialPort OutCOM = new SerialPort(MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
             if (File.Exists(asFile))
             {
                 File.AppendAllText(MyGlobal.txtwrite, asFile + ">>" + ReadTxtFile(asFile) + Environment.NewLine);
@@ -164,9 +138,9 @@ namespace ElriTra
         /// <summary>
         /// Format 6 sends the whole first line back for "1", otherwise "s".
         /// </summary>
-        public static void Send_FileTxt2COM_6(string asFile)
+        public static void Send_AmpTxt2COM_6(string asFile)
         {
-            SerialPort OutCOM = new SerialPort("COM" + MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
+            SerialPort OutCOM = new SerialPort(MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
             if (File.Exists(asFile))
             {
                 File.AppendAllText(MyGlobal.txtwrite, asFile + ">>" + ReadTxtFile(asFile) + Environment.NewLine);
@@ -178,9 +152,9 @@ namespace ElriTra
         /// <summary>
         /// Format 7 sends "A1   10   10" for "1", otherwise "A1   11   10".
         /// </summary>
-        public static void Send_FileTxt2COM_7(string asFile)
+        public static void Send_AmpTxt2COM_7(string asFile)
         {
-            SerialPort OutCOM = new SerialPort("COM" + MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
+            SerialPort OutCOM = new SerialPort(MyGlobal.cpCom, 9600, Parity.None, 8, StopBits.One);
             if (File.Exists(asFile))
             {
                 File.AppendAllText(MyGlobal.txtwrite, asFile + ">>" + ReadTxtFile(asFile) + Environment.NewLine);

@@ -13,7 +13,7 @@ namespace Util
     /// </summary>
     class Program
     {
-        static string FleTxtHistory = "";
+        static string FleTxtHistory = "History.txt";
 
         static string cTemp = "";
         static string cTemp2 = "";

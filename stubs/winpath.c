@@ -1,0 +1,81 @@
+/*
+ * Stand-in for Windows paths and serial lines (host stand-in, not part of the programs).
+ * An LD_PRELOAD library for Mono: in the path argument of the libc calls that Mono's
+ * runtime and libmono-native make, each '\' becomes '/', so "Data\FileHave.dir" is
+ * "Data/FileHave.dir" and "C:\Windows\Media\x.wav" is "./C:/Windows/Media/x.wav" in the
+ * working folder. It also answers the modem-line ioctls (TIOCMGET, TIOCMSET, TIOCMBIS,
+ * TIOCMBIC) with success when a pseudo-terminal refuses them with ENOTTY, so that
+ * SerialPort.Open() works on the socat pair that stands in for the device.
+ * Built by stubs/host.sh: gcc -shared -fPIC -o winpath.so winpath.c -ldl
+ */
+#define _GNU_SOURCE
+#include <dlfcn.h>
+#include <errno.h>
+#include <fcntl.h>
+#include <limits.h>
+#include <stdarg.h>
+#include <string.h>
+#include <dirent.h>
+#include <sys/ioctl.h>
+#include <sys/stat.h>
+#include <sys/time.h>
+#include <utime.h>
+
+static const char *fix(const char *p, char *buf)
+{
+    if (p == NULL || strchr(p, '\\') == NULL) return p;
+    size_t n = strlen(p);
+    if (n >= PATH_MAX) return p;
+    for (size_t i = 0; i <= n; i++) buf[i] = p[i] == '\\' ? '/' : p[i];
+    return buf;
+}
+
+#define REAL(name) static __typeof__(name) *real; if (!real) real = dlsym(RTLD_NEXT, #name)
+#define WRAP1(ret, name, T2, a2)                                         \
+    ret name(const char *p, T2 a2) { REAL(name); char b[PATH_MAX]; return real(fix(p, b), a2); }
+
+int open(const char *p, int flags, ...)
+{
+    REAL(open); char b[PATH_MAX]; mode_t m = 0;
+    if (flags & (O_CREAT | O_TMPFILE)) { va_list ap; va_start(ap, flags); m = va_arg(ap, mode_t); va_end(ap); }
+    return real(fix(p, b), flags, m);
+}
+int openat(int d, const char *p, int flags, ...)
+{
+    REAL(openat); char b[PATH_MAX]; mode_t m = 0;
+    if (flags & (O_CREAT | O_TMPFILE)) { va_list ap; va_start(ap, flags); m = va_arg(ap, mode_t); va_end(ap); }
+    return real(d, fix(p, b), flags, m);
+}
+WRAP1(int, stat, struct stat *, s)
+WRAP1(int, lstat, struct stat *, s)
+WRAP1(int, access, int, m)
+WRAP1(int, mkdir, mode_t, m)
+WRAP1(int, chmod, mode_t, m)
+WRAP1(int, utime, const struct utimbuf *, t)
+WRAP1(int, utimes, const struct timeval *, t)
+WRAP1(char *, realpath, char *, r)
+int rmdir(const char *p) { REAL(rmdir); char b[PATH_MAX]; return real(fix(p, b)); }
+int unlink(const char *p) { REAL(unlink); char b[PATH_MAX]; return real(fix(p, b)); }
+int chdir(const char *p) { REAL(chdir); char b[PATH_MAX]; return real(fix(p, b)); }
+DIR *opendir(const char *p) { REAL(opendir); char b[PATH_MAX]; return real(fix(p, b)); }
+int rename(const char *p, const char *q)
+{
+    REAL(rename); char b[PATH_MAX], c[PATH_MAX]; return real(fix(p, b), fix(q, c));
+}
+int link(const char *p, const char *q)
+{
+    REAL(link); char b[PATH_MAX], c[PATH_MAX]; return real(fix(p, b), fix(q, c));
+}
+
+int ioctl(int fd, unsigned long req, ...)
+{
+    REAL(ioctl); va_list ap; va_start(ap, req); void *arg = va_arg(ap, void *); va_end(ap);
+    int r = real(fd, req, arg);
+    if (r < 0 && errno == ENOTTY &&
+        (req == TIOCMGET || req == TIOCMSET || req == TIOCMBIS || req == TIOCMBIC)) {
+        if (req == TIOCMGET && arg) *(int *)arg = 0;
+        errno = 0;
+        return 0;
+    }
+    return r;
+}
