@@ -19,4 +19,4 @@ cd "$out"
 prog=$1
 shift
 export LD_PRELOAD=$WINPATH
-exec mono "$prog.exe" "$@"
+exec "$STUBS/bin/$prog" "$prog.exe" "$@"

@@ -1,0 +1,139 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Runs the programs as the start command does (stubs/host.sh has set the environment) in a
+    /// copy of their working folder, and answers their message boxes under Xvfb with xdotool.
+    /// </summary>
+    static class Host
+    {
+        public static readonly string Root = FindRoot();
+        static readonly Dictionary<string, string> Src = new Dictionary<string, string>
+        {
+            ["_Original"] = "001_Original/src", ["ElriTra"] = "002_ElriTra/src",
+            ["LastFile"] = "003_Demo/src/Demo", ["Prn4Defa"] = "003_Demo/src/Prn4Defa",
+            ["utilpok"] = "003_Demo/src/utilpok",
+        };
+
+        static string FindRoot()
+        {
+            string d = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(d, "Programs.sln"))) d = Path.GetDirectoryName(d);
+            return d;
+        }
+
+        /// <summary>
+        /// A fresh working folder: the files that the build wrote to the program's output (its
+        /// obj FileListAbsolute), its empty folders, and its stand-ins.
+        /// </summary>
+        public static string WorkDir(string prog)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "t_" + prog + "_" + Guid.NewGuid().ToString("N").Substring(0, 8));
+            string src = Path.Combine(Root, Src[prog]), outDir = Path.Combine(src, "bin", "Debug", "net48") + "/";
+            string list = Directory.GetFiles(Path.Combine(src, "obj", "Debug", "net48"), "*.FileListAbsolute.txt")[0];
+            foreach (string f in File.ReadAllLines(list).Where(f => f.StartsWith(outDir)))
+            {
+                string to = Path.Combine(dir, f.Substring(outDir.Length));
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(f, to);
+            }
+            foreach (string sub in Directory.GetDirectories(outDir))
+                Directory.CreateDirectory(Path.Combine(dir, Path.GetFileName(sub)));
+            Shell("bash '" + Root + "/stubs/workdir.sh' " + prog + " '" + dir + "'");
+            return dir;
+        }
+
+        public static string Shell(string cmd)
+        {
+            var p = Process.Start(new ProcessStartInfo("bash", "-c \"" + cmd.Replace("\"", "\\\"") + "\"")
+            { UseShellExecute = false, RedirectStandardOutput = true });
+            string o = p.StandardOutput.ReadToEnd();
+            p.WaitForExit();
+            return o;
+        }
+
+        public static Process Start(string prog, string dir, string args)
+        {
+            var si = new ProcessStartInfo(Path.Combine(Environment.GetEnvironmentVariable("STUBS"), "bin", prog),
+                prog + ".exe " + args) { UseShellExecute = false, WorkingDirectory = dir };
+            si.EnvironmentVariables["LD_PRELOAD"] = Environment.GetEnvironmentVariable("WINPATH");
+            return Process.Start(si);
+        }
+
+        /// <summary>
+        /// Runs the program to its end, answering one message box per key ("Return" presses the
+        /// default button, "Tab Return" the second). Returns the visible window names of each box.
+        /// </summary>
+        public static List<string[]> Run(string prog, string dir, string args, params string[] keys)
+        {
+            var p = Start(prog, dir, args);
+            return Answer(() =>
+            {
+                if (!p.WaitForExit(60000)) { p.Kill(); throw new TimeoutException(prog + " " + args); }
+            }, keys);
+        }
+
+        /// <summary>Runs the action while a second thread answers its message boxes.</summary>
+        public static List<string[]> Answer(Action action, params string[] keys)
+        {
+            var seen = new List<string[]>();
+            var t = new Thread(() =>
+            {
+                foreach (string k in keys)
+                {
+                    string box = WaitBox(30);
+                    if (box == null) return;
+                    seen.Add(Names());
+                    Shell("xdotool key " + k);
+                    for (int i = 0; i < 50 && Visible().Contains(box); i++) Thread.Sleep(100);
+                }
+            });
+            t.Start();
+            action();
+            t.Join();
+            return seen;
+        }
+
+        static string WaitBox(int seconds)
+        {
+            for (int i = 0; i < seconds * 5; i++)
+            {
+                string id = Shell("xdotool search --onlyvisible --name '^(OK|Yes|No)$'").Split('\n')[0].Trim();
+                if (id != "") return id;
+                Thread.Sleep(200);
+            }
+            return null;
+        }
+
+        static string[] Visible() => Shell("xdotool search --onlyvisible --name '^(OK|Yes|No)$'").Split('\n');
+
+        public static string[] Names() =>
+            Shell("xdotool search --onlyvisible --name . getwindowname %@").Split('\n').Where(s => s != "").ToArray();
+
+        /// <summary>Clicks the visible control whose window has this name.</summary>
+        public static void Click(string name)
+        {
+            string id = Shell("for w in $(xdotool search --onlyvisible --name .); do echo \"$w $(xdotool getwindowname $w)\"; done")
+                .Split('\n').Where(l => l.EndsWith(" " + name)).Select(l => l.Split(' ')[0]).FirstOrDefault();
+            Assert.NotNull(id);
+            Shell("xdotool mousemove --window " + id + " 5 5 click 1");
+        }
+
+        public static bool WaitFor(Func<bool> cond, int seconds)
+        {
+            for (int i = 0; i < seconds * 5; i++) { if (cond()) return true; Thread.Sleep(200); }
+            return cond();
+        }
+
+        public static string Read(string dir, string file) => File.ReadAllText(Path.Combine(dir, file));
+    }
+}
