@@ -20,7 +20,7 @@ namespace Tests
         public void QuestionMark_ShowsUsage()
         {
             var d = Host.WorkDir("ElriTra");
-            Assert.Single(Host.Run("ElriTra", d, "?", "Return"));
+            Assert.Single(Host.Run("ElriTra", d, "?", "OK"));
         }
 
         [Fact]
@@ -44,7 +44,7 @@ namespace Tests
         {
             var d = Host.WorkDir("ElriTra");
             File.WriteAllLines(Path.Combine(d, Log), new[] { "first", "second", "third" });
-            var boxes = Host.Run("ElriTra", d, "L", "Return");
+            var boxes = Host.Run("ElriTra", d, "L", "OK");
             Assert.Contains("ไฟล์ Reverse.txt", boxes.Single());
             Assert.Equal(new[] { "third", "second", "first" }, File.ReadAllLines(Path.Combine(d, "Reverse.txt")));
         }
@@ -63,8 +63,8 @@ namespace Tests
             Assert.Contains("cpCom = COM1", Host.Read(d, "ElriTra_Readme.txt"));
 
             // Flag 0 first shows the parameters; a missing file gives the not-found message.
-            Assert.Single(Host.Run("ElriTra", d, "0 COM1 5 cmd.txt", "Return"));
-            Assert.Single(Host.Run("ElriTra", d, "1 COM1 1 none.txt", "Return"));
+            Assert.Single(Host.Run("ElriTra", d, "0 COM1 5 cmd.txt", "OK"));
+            Assert.Single(Host.Run("ElriTra", d, "1 COM1 1 none.txt", "OK"));
             Thread.Sleep(500);
             Assert.Equal("cmd.txt\nAB\r\nCD\nAB\nCD\n", Host.Read(d, "COM1.log"));
         }
@@ -103,7 +103,7 @@ namespace Tests
                 Assert.Contains("0101.txt ชุดคำสั่ง :M01011", log);
                 Assert.DoesNotContain("short", log);
 
-                Assert.Single(Host.Run("ElriTra", d, "", "Return"));
+                Assert.Single(Host.Run("ElriTra", d, "", "OK"));
                 Host.Run("ElriTra", d, "D");
                 Assert.True(p.WaitForExit(15000));
             }
@@ -130,7 +130,7 @@ namespace Tests
                 Assert.True(Host.WaitFor(() => !File.Exists(Path.Combine(d, "txt0201.txt")), 20));
                 Assert.False(File.Exists(Path.Combine(d, "COM1.log")) && Host.Read(d, "COM1.log") != "");
 
-                var boxes = Host.Answer(() => Host.Click("VIEW"), "Return");
+                var boxes = Host.Answer(() => { Host.Click("VIEW"); Thread.Sleep(3000); }, "OK");
                 Assert.Contains("ไฟล์ Reverse.txt", boxes.Single());
                 Assert.StartsWith("0201.txt ชุดคำสั่ง", File.ReadLines(Path.Combine(d, "Reverse.txt")).First());
                 Host.Click("EXIT");

@@ -70,51 +70,68 @@ namespace Tests
         }
 
         /// <summary>
-        /// Runs the program to its end, answering one message box per key ("Return" presses the
-        /// default button, "Tab Return" the second). Returns the visible window names of each box.
+        /// Runs the program to its end, answering its message boxes in turn by clicking these
+        /// buttons ("OK", "Yes", "No"; a box past them gets its first button). Returns the
+        /// visible window names at each box.
         /// </summary>
-        public static List<string[]> Run(string prog, string dir, string args, params string[] keys)
+        public static List<string[]> Run(string prog, string dir, string args, params string[] buttons)
         {
             var p = Start(prog, dir, args);
             return Answer(() =>
             {
                 if (!p.WaitForExit(60000)) { p.Kill(); throw new TimeoutException(prog + " " + args); }
-            }, keys);
+            }, buttons);
         }
 
-        /// <summary>Runs the action while a second thread answers its message boxes.</summary>
-        public static List<string[]> Answer(Action action, params string[] keys)
+        /// <summary>Runs the action while a second thread answers the message boxes it shows.</summary>
+        public static List<string[]> Answer(Action action, params string[] buttons)
         {
             var seen = new List<string[]>();
+            bool done = false;
             var t = new Thread(() =>
             {
-                foreach (string k in keys)
+                while (!done)
                 {
-                    string box = WaitBox(30);
-                    if (box == null) return;
+                    var shown = Buttons();
+                    if (shown.Length == 0) { Thread.Sleep(200); continue; }
                     seen.Add(Names());
-                    Shell("xdotool key " + k);
-                    for (int i = 0; i < 50 && Visible().Contains(box); i++) Thread.Sleep(100);
+                    string want = seen.Count <= buttons.Length ? buttons[seen.Count - 1] : shown[0].Value;
+                    string id = shown.First(b => b.Value == want).Key;
+                    Shell("xdotool mousemove --window " + id + " 5 5 click 1");
+                    for (int i = 0; i < 50 && Buttons().Any(b => b.Key == id); i++) Thread.Sleep(100);
                 }
             });
             t.Start();
-            action();
-            t.Join();
+            try { action(); Thread.Sleep(300); }
+            finally { done = true; t.Join(); }
             return seen;
         }
 
-        static string WaitBox(int seconds)
-        {
-            for (int i = 0; i < seconds * 5; i++)
-            {
-                string id = Shell("xdotool search --onlyvisible --name '^(OK|Yes|No)$'").Split('\n')[0].Trim();
-                if (id != "") return id;
-                Thread.Sleep(200);
-            }
-            return null;
-        }
+        /// <summary>The visible OK, Yes and No buttons: window id and name.</summary>
+        static KeyValuePair<string, string>[] Buttons() =>
+            Shell("for w in $(xdotool search --onlyvisible --name '^(OK|Yes|No)$'); do echo \"$w $(xdotool getwindowname $w)\"; done")
+                .Split('\n').Where(l => l.Contains(' '))
+                .Select(l => new KeyValuePair<string, string>(l.Split(' ')[0], l.Split(' ')[1])).ToArray();
 
-        static string[] Visible() => Shell("xdotool search --onlyvisible --name '^(OK|Yes|No)$'").Split('\n');
+        /// <summary>
+        /// Clicks the first button of a box that no test answers within 20 s, so that a box that
+        /// a broken job shows fails its test instead of holding the run.
+        /// </summary>
+        static Host()
+        {
+            new Thread(() =>
+            {
+                var since = new Dictionary<string, DateTime>();
+                while (true)
+                {
+                    var shown = Buttons();
+                    foreach (var b in shown.Where(b => !since.ContainsKey(b.Key))) since[b.Key] = DateTime.Now;
+                    foreach (var b in shown.Where(b => DateTime.Now - since[b.Key] > TimeSpan.FromSeconds(20)))
+                        Shell("xdotool mousemove --window " + b.Key + " 5 5 click 1");
+                    Thread.Sleep(1000);
+                }
+            }) { IsBackground = true }.Start();
+        }
 
         public static string[] Names() =>
             Shell("xdotool search --onlyvisible --name . getwindowname %@").Split('\n').Where(s => s != "").ToArray();
