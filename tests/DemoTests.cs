@@ -107,7 +107,7 @@ namespace Tests
         public void Sound_9PlaysOnce_8LoopsUnderABox_BusyMarkerAndMissingWav()
         {
             Assert.Single(Host.Run("utilpok", d, "9", "OK"));
-            Assert.True(File.Exists(F("Data\\FileHave.dir")) || File.Exists(F("Data/FileHave.dir")));
+            Assert.True(File.Exists(F("Data/FileHave.dir")));
             Assert.True(new FileInfo(F("sound.raw")).Length > 0);
             Assert.False(File.Exists(F("Temp/_sound.tmp")));
 

@@ -96,7 +96,7 @@ namespace Tests
                     if (shown.Length == 0) { Thread.Sleep(200); continue; }
                     seen.Add(Names());
                     string want = seen.Count <= buttons.Length ? buttons[seen.Count - 1] : shown[0].Value;
-                    string id = shown.First(b => b.Value == want).Key;
+                    string id = shown.FirstOrDefault(b => b.Value == want).Key ?? shown[0].Key;
                     Shell("xdotool mousemove --window " + id + " 5 5 click 1");
                     for (int i = 0; i < 50 && Buttons().Any(b => b.Key == id); i++) Thread.Sleep(100);
                 }
