@@ -97,7 +97,7 @@ namespace Tests
                     seen.Add(Names());
                     string want = seen.Count <= buttons.Length ? buttons[seen.Count - 1] : shown[0].Value;
                     string id = shown.FirstOrDefault(b => b.Value == want).Key ?? shown[0].Key;
-                    Shell("xdotool mousemove --window " + id + " 5 5 click 1");
+                    ClickWindow(id);
                     for (int i = 0; i < 50 && Buttons().Any(b => b.Key == id); i++) Thread.Sleep(100);
                 }
             });
@@ -107,11 +107,16 @@ namespace Tests
             return seen;
         }
 
-        /// <summary>The visible OK, Yes and No buttons: window id and name.</summary>
-        static KeyValuePair<string, string>[] Buttons() =>
-            Shell("for w in $(xdotool search --onlyvisible --name '^(OK|Yes|No)$'); do echo \"$w $(xdotool getwindowname $w)\"; done")
+        /// <summary>The visible windows whose name matches the pattern: window id and name.</summary>
+        static KeyValuePair<string, string>[] Windows(string pattern) =>
+            Shell("for w in $(xdotool search --onlyvisible --name '" + pattern + "'); do echo \"$w $(xdotool getwindowname $w)\"; done")
                 .Split('\n').Where(l => l.Contains(' '))
-                .Select(l => new KeyValuePair<string, string>(l.Split(' ')[0], l.Split(' ')[1])).ToArray();
+                .Select(l => new KeyValuePair<string, string>(l.Substring(0, l.IndexOf(' ')), l.Substring(l.IndexOf(' ') + 1))).ToArray();
+
+        /// <summary>The visible OK, Yes and No buttons.</summary>
+        static KeyValuePair<string, string>[] Buttons() => Windows("^(OK|Yes|No)$");
+
+        static void ClickWindow(string id) => Shell("xdotool mousemove --window " + id + " 5 5 click 1");
 
         /// <summary>
         /// Clicks the first button of a box that no test answers within 20 s, so that a box that
@@ -127,22 +132,20 @@ namespace Tests
                     var shown = Buttons();
                     foreach (var b in shown.Where(b => !since.ContainsKey(b.Key))) since[b.Key] = DateTime.Now;
                     foreach (var b in shown.Where(b => DateTime.Now - since[b.Key] > TimeSpan.FromSeconds(20)))
-                        Shell("xdotool mousemove --window " + b.Key + " 5 5 click 1");
+                        ClickWindow(b.Key);
                     Thread.Sleep(1000);
                 }
             }) { IsBackground = true }.Start();
         }
 
-        public static string[] Names() =>
-            Shell("xdotool search --onlyvisible --name . getwindowname %@").Split('\n').Where(s => s != "").ToArray();
+        public static string[] Names() => Windows(".").Select(w => w.Value).ToArray();
 
         /// <summary>Clicks the visible control whose window has this name.</summary>
         public static void Click(string name)
         {
-            string id = Shell("for w in $(xdotool search --onlyvisible --name .); do echo \"$w $(xdotool getwindowname $w)\"; done")
-                .Split('\n').Where(l => l.EndsWith(" " + name)).Select(l => l.Split(' ')[0]).FirstOrDefault();
+            string id = Windows(".").FirstOrDefault(w => w.Value == name).Key;
             Assert.NotNull(id);
-            Shell("xdotool mousemove --window " + id + " 5 5 click 1");
+            ClickWindow(id);
         }
 
         public static bool WaitFor(Func<bool> cond, int seconds)
