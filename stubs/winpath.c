@@ -6,6 +6,10 @@
  * working folder. It also answers the modem-line ioctls (TIOCMGET, TIOCMSET, TIOCMBIS,
  * TIOCMBIC) with success when a pseudo-terminal refuses them with ENOTTY, so that
  * SerialPort.Open() works on the socat pair that stands in for the device.
+ * Drive letters: when Mono opens /proc/self/mountinfo (DriveInfo's list of drives), it gets
+ * the real file plus a mount point for each letter A-Z, so that new DriveInfo("D") works as
+ * under Windows. Its IsReady is then Directory.Exists("D") in the working folder, which
+ * stubs/workdir.sh links to the folder D: for utilpok.
  * Built by stubs/host.sh: gcc -shared -fPIC -o winpath.so winpath.c -ldl
  */
 #define _GNU_SOURCE
@@ -16,7 +20,10 @@
 #include <stdarg.h>
 #include <string.h>
 #include <dirent.h>
+#include <stdio.h>
+#include <unistd.h>
 #include <sys/ioctl.h>
+#include <sys/mman.h>
 #include <sys/stat.h>
 #include <sys/time.h>
 #include <utime.h>
@@ -34,17 +41,30 @@ static const char *fix(const char *p, char *buf)
 #define WRAP1(ret, name, T2, a2)                                         \
     ret name(const char *p, T2 a2) { REAL(name); char b[PATH_MAX]; return real(fix(p, b), a2); }
 
+/* A copy of the mountinfo file fd with a drive line for each letter added. */
+static int drives(const char *p, int fd)
+{
+    if (fd < 0 || strcmp(p, "/proc/self/mountinfo") != 0) return fd;
+    int m = memfd_create("mountinfo", 0); char buf[4096]; ssize_t n;
+    if (m < 0) return fd;
+    while ((n = read(fd, buf, sizeof buf)) > 0) write(m, buf, n);
+    close(fd);
+    for (char c = 'A'; c <= 'Z'; c++) dprintf(m, "9%d 1 0:99 / %c rw - ext4 /dev/%c rw\n", c, c, c);
+    lseek(m, 0, SEEK_SET);
+    return m;
+}
+
 int open(const char *p, int flags, ...)
 {
     REAL(open); char b[PATH_MAX]; mode_t m = 0;
     if (flags & (O_CREAT | O_TMPFILE)) { va_list ap; va_start(ap, flags); m = va_arg(ap, mode_t); va_end(ap); }
-    return real(fix(p, b), flags, m);
+    return drives(p, real(fix(p, b), flags, m));
 }
 int openat(int d, const char *p, int flags, ...)
 {
     REAL(openat); char b[PATH_MAX]; mode_t m = 0;
     if (flags & (O_CREAT | O_TMPFILE)) { va_list ap; va_start(ap, flags); m = va_arg(ap, mode_t); va_end(ap); }
-    return real(d, fix(p, b), flags, m);
+    return drives(p, real(d, fix(p, b), flags, m));
 }
 WRAP1(int, stat, struct stat *, s)
 WRAP1(int, lstat, struct stat *, s)

@@ -3,6 +3,8 @@
 # ElriTra: Windows' own sounds (silent 16-bit WAVs under C:\Windows\Media) and the light
 # controller, a socat pseudo-terminal linked as COM1 whose far end records what was sent in
 # COM1.log. _Original: the browser stand-in chrome.exe where OpenWebSite looks first.
+# utilpok: D, a link to the folder D:, where DriveInfo("D").IsReady looks under Mono (see
+# winpath.c), so that drive D is ready exactly when D: is there.
 stubs=$(cd "$(dirname "$0")" && pwd)
 cd "$2" || exit 1
 case "$1" in
@@ -19,4 +21,6 @@ ElriTra)
 _Original)
     mkdir -p "C:/Program Files/Google/Chrome/Application"
     cp "$stubs/chrome.exe" "C:/Program Files/Google/Chrome/Application/" ;;
+utilpok)
+    rmdir D 2>/dev/null; ln -sfn D: D ;;
 esac
