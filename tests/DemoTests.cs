@@ -137,6 +137,41 @@ namespace Tests
         }
 
         [Fact]
+        public void B_CopiesDTempPdfToName_KeepsPdf2okInStep_StopsWithoutDriveD()
+        {
+            File.WriteAllText(F("pdf2ok.txt"), "");
+            Directory.CreateDirectory(F("D:"));
+            Assert.Empty(Host.Run("utilpok", d, "B x"));
+            Assert.True(File.Exists(F("pdf4ok.txt")) && File.Exists(F("D:/Temp/FileHave.dir")));
+            Assert.False(File.Exists(F("pdf2ok.txt")) || File.Exists(F("x.pdf")));
+
+            File.WriteAllText(F("x.pdf"), "old");
+            File.WriteAllText(F("D:/Temp/pdf.pdf"), "new");
+            Assert.Empty(Host.Run("utilpok", d, "B x"));
+            Assert.Equal("new", Host.Read(d, "x.pdf"));
+            Assert.True(File.Exists(F("pdf2ok.txt")));
+            Assert.False(File.Exists(F("D:/Temp/pdf.pdf")));
+
+            Directory.Delete(F("D:"), true);
+            File.Delete(F("pdf4ok.txt"));
+            Assert.Empty(Host.Run("utilpok", d, "B x"));
+            Assert.True(File.Exists(F("pdf4ok.txt")) && File.Exists(F("pdf2ok.txt")));
+            Assert.False(Directory.Exists(F("D:")));
+        }
+
+        [Fact]
+        public void G_CopiesToTheFirstFreeNumberedName()
+        {
+            Directory.CreateDirectory(F("D:/Temp"));
+            File.WriteAllText(F("x@01.pdf"), "old");
+            File.WriteAllText(F("D:/Temp/pdf.pdf"), "new");
+            Assert.Empty(Host.Run("utilpok", d, "G x"));
+            Assert.Equal("old", Host.Read(d, "x@01.pdf"));
+            Assert.Equal("new", Host.Read(d, "x@02.pdf"));
+            Assert.False(File.Exists(F("x.pdf")) || File.Exists(F("D:/Temp/pdf.pdf")));
+        }
+
+        [Fact]
         public void E_RenamesTheRenameFiles_EmptyNameSays()
         {
             File.WriteAllText(F("rename.pdf"), "p");
