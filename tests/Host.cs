@@ -130,7 +130,8 @@ namespace Tests
                 while (true)
                 {
                     var shown = Buttons();
-                    foreach (var b in shown.Where(b => !since.ContainsKey(b.Key))) since[b.Key] = DateTime.Now;
+                    // X reuses window ids, so an id is timed only while it stays on screen.
+                    since = shown.ToDictionary(b => b.Key, b => since.TryGetValue(b.Key, out var t) ? t : DateTime.Now);
                     foreach (var b in shown.Where(b => DateTime.Now - since[b.Key] > TimeSpan.FromSeconds(20)))
                         ClickWindow(b.Key);
                     Thread.Sleep(1000);
