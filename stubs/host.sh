@@ -1,5 +1,6 @@
 # Host stand-ins for what Windows gives these programs (sourced by run.sh and test.sh):
-# builds the Windows-path library stubs/winpath.so, starts Xvfb on :99 for the display and
+# builds the Windows-path library stubs/winpath.so, starts Xvfb on :99 for the display (with
+# -noreset: else it resets when its last client leaves and refuses connections meanwhile) and
 # Debian's CUPS with a few printer queues (PDF, PREVIEW, Office; nothing is printed),
 # gives each program a copy of the Mono runtime named after it, in stubs/bin (under Windows a
 # process is named after its exe, which ElriTra's single-copy check relies on; under Mono it
@@ -16,7 +17,7 @@ for p in _Original ElriTra LastFile Prn4Defa utilpok; do
 done
 export STUBS=$stubs DISPLAY=:99 WINPATH=$stubs/winpath.so ALSA_CONFIG_PATH=$stubs/asound.conf PATH=$stubs:$PATH
 if ! xdotool getdisplaygeometry >/dev/null 2>&1; then
-    (setsid Xvfb :99 -screen 0 1280x1024x24 >/dev/null 2>&1 &)
+    (setsid Xvfb :99 -screen 0 1280x1024x24 -noreset >/dev/null 2>&1 &)
     for i in $(seq 50); do xdotool getdisplaygeometry >/dev/null 2>&1 && break; sleep 0.2; done
 fi
 if ! lpstat -r 2>/dev/null | grep -q "scheduler is running"; then
