@@ -144,6 +144,8 @@ namespace Tests
             Assert.True(U.bTStime(2, DateTime.Now.AddMinutes(-5), 4));
             Assert.False(U.bTStime(2, DateTime.Now.AddMinutes(-5), 5));
             Assert.True(U.bTStime(4, DateTime.Now.AddDays(-3), 2));
+            Assert.True(U.bTStime(1, DateTime.Now.AddSeconds(-125), 60));
+            Assert.True(U.bTStime(2, DateTime.Now.AddHours(-2), 60));
 
             Assert.False(U.ExpirUsedDT(F("exp.txt"), 0));
             Assert.Equal(DateTime.Now.ToString("yyyyMMdd"), File.ReadAllLines(F("exp.txt"))[0]);
@@ -156,7 +158,7 @@ namespace Tests
         [Fact]
         public void Processes_ProcessCommandAndWebSite()
         {
-            U.Pok_Process("cmd.exe", "/c echo p> p.txt");
+            U.Pok_Process("cmd.exe", "/c seq 100000; echo p> p.txt");
             Assert.True(Host.WaitFor(() => File.Exists(F("p.txt")), 10));
             U.ExecuteCommand("echo e> e.txt");
             Assert.Equal("e", File.ReadAllText(F("e.txt")).Trim());

@@ -101,7 +101,7 @@ namespace Util
         {
 
             // Started hidden and not waited on, so the caller returns as soon as the process
-            // launches.
+            // launches. Its output is read and dropped, so that a full pipe does not hold it.
             Process macII = new Process();
             macII.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;    //Hide it
             macII.StartInfo.FileName = mArg_1.Trim();
@@ -111,6 +111,7 @@ namespace Util
             macII.StartInfo.RedirectStandardOutput = true;
             macII.StartInfo.RedirectStandardInput = true;
             macII.Start();
+            macII.BeginOutputReadLine();
 
 
         }
@@ -147,8 +148,8 @@ namespace Util
 
 
             string o = Console.ReadLine();
-            // An empty reply or end of input counts as No.
-            if (o is null || o == "")
+            // An empty or blank reply or end of input counts as No.
+            if (o is null || o.Trim() == "")
             {
                 o = "" + "N";
             }
@@ -261,13 +262,13 @@ namespace Util
             switch (nOption)
             {
                 case 1:
-                    ts = cBalance.Seconds;  // ,เวลาที่เกิน วินาที
+                    ts = (int)cBalance.TotalSeconds;  // ,เวลาที่เกิน วินาที
                     break;
                 case 2:
-                    ts = cBalance.Minutes;  // ,เวลาที่เกิน นาที
+                    ts = (int)cBalance.TotalMinutes;  // ,เวลาที่เกิน นาที
                     break;
                 case 3:
-                    ts = cBalance.Hours;  // ,เวลาที่เกิน ชั่วโมง
+                    ts = (int)cBalance.TotalHours;  // ,เวลาที่เกิน ชั่วโมง
                     break;
                 case 4:
                     ts = cBalance.Days;  // ,เวลาที่เกิน วัน
@@ -462,7 +463,7 @@ namespace Util
                 counter = 200;
             try
             {
-                // If the old target cannot be deleted, the method quits silently without writing
+                // If the old target cannot be deleted, the method says so and quits without writing
                 // anything.
                 if (File.Exists(FleTarget))
                 {
@@ -470,17 +471,19 @@ namespace Util
 
                 }
             }
-            catch
+            catch (Exception e)
             {
+                Pok_Mess("ลบไฟล์ " + FleTarget + " ไม่ได้" + T(2) + e.Message);
                 return;
 
             }    // ลบไฟล์เดิม 
 
          
 
-            TextWriter Tw = new StreamWriter(FleTarget);
-
+            // The source is read before the target is opened, so a failed read leaves no open writer.
             string[] ll = File.ReadAllLines(FleSource);
+
+            TextWriter Tw = new StreamWriter(FleTarget);
 
             int i2 = 0;
 
@@ -555,7 +558,8 @@ namespace Util
                             {
                                 cTemp = "";
                             cTemp2 = "";
-
+                                Pok_Mess("ไม่พบโปรแกรม Browser");
+                                return;
                             }
                       
                     }
