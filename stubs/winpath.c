@@ -10,6 +10,8 @@
  * the real file plus a mount point for each letter A-Z, so that new DriveInfo("D") works as
  * under Windows. Its IsReady is then Directory.Exists("D") in the working folder, which
  * stubs/workdir.sh links to the folder D: for utilpok.
+ * Batch files: as under Windows, NAME.bat counts as a program (access X_OK) and runs under
+ * cmd.exe (stubs/cmd.exe, on PATH) when Mono's Process.Start executes it.
  * Built by stubs/host.sh: gcc -shared -fPIC -o winpath.so winpath.c -ldl
  */
 #define _GNU_SOURCE
@@ -19,6 +21,7 @@
 #include <limits.h>
 #include <stdarg.h>
 #include <string.h>
+#include <strings.h>
 #include <dirent.h>
 #include <stdio.h>
 #include <unistd.h>
@@ -68,12 +71,28 @@ int openat(int d, const char *p, int flags, ...)
 }
 WRAP1(int, stat, struct stat *, s)
 WRAP1(int, lstat, struct stat *, s)
-WRAP1(int, access, int, m)
 WRAP1(int, mkdir, mode_t, m)
 WRAP1(int, chmod, mode_t, m)
 WRAP1(int, utime, const struct utimbuf *, t)
 WRAP1(int, utimes, const struct timeval *, t)
 WRAP1(char *, realpath, char *, r)
+static int bat(const char *p)
+{
+    size_t n = p ? strlen(p) : 0;
+    return n > 4 && strcasecmp(p + n - 4, ".bat") == 0;
+}
+int access(const char *p, int m)
+{
+    REAL(access); char b[PATH_MAX]; p = fix(p, b);
+    return real(p, bat(p) && m == X_OK ? F_OK : m);
+}
+int execve(const char *p, char *const argv[], char *const envp[])
+{
+    REAL(execve);
+    if (!bat(p)) return real(p, argv, envp);
+    char *const a[] = { "cmd.exe", "/c", (char *)p, NULL };
+    return execvpe("cmd.exe", a, envp);
+}
 int rmdir(const char *p) { REAL(rmdir); char b[PATH_MAX]; return real(fix(p, b)); }
 int unlink(const char *p) { REAL(unlink); char b[PATH_MAX]; return real(fix(p, b)); }
 int chdir(const char *p) { REAL(chdir); char b[PATH_MAX]; return real(fix(p, b)); }

@@ -67,6 +67,14 @@ namespace Tests
             Assert.Single(Host.Run("ElriTra", d, "1 COM1 1 none.txt", "OK"));
             Thread.Sleep(500);
             Assert.Equal("cmd.txt\nAB\r\nCD\nAB\nCD\n", Host.Read(d, "COM1.log"));
+
+            // Types 6 and 7 send the file twice through a batch file; 7 sends a copy, TxtAcT.Txt.
+            string sent = "cmd.txt\nAB\r\nCD\nAB\nCD\n", twice = "AB\r\nCD\nAB\r\nCD\n";
+            Host.Run("ElriTra", d, "1 COM1 6 cmd.txt");
+            Assert.Equal(sent + twice, Sent(d, sent + twice));
+            Host.Run("ElriTra", d, "1 COM1 7 cmd.txt");
+            Assert.Equal(sent + twice + twice, Sent(d, sent + twice + twice));
+            Assert.True(Host.WaitFor(() => !File.Exists(Path.Combine(d, "TxtAcT.Txt")), 5));
         }
 
         [Fact]
@@ -93,6 +101,7 @@ namespace Tests
             var d = Host.WorkDir("ElriTra");
             File.WriteAllText(Path.Combine(d, "txt0101.txt"), ":M01011\n");
             File.WriteAllText(Path.Combine(d, "txt0102.txt"), "short\n");
+            File.WriteAllText(Path.Combine(d, "txt0103.txt"), "");
             var p = Host.Start("ElriTra", d, "M COM1 3 0");
             try
             {

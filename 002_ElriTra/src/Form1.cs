@@ -97,11 +97,12 @@ namespace ElriTra
                     Chilkat.Play();
                 }
                 string[] lines = System.IO.File.ReadAllLines(cFiletxt[idTextFile]);
-                CommandRun = lines[0].Trim();
+                CommandRun = lines.Length > 0 ? lines[0].Trim() : "";
                 // This is a relative name, so the send methods open it against the current
                 // directory.
                 string OldFileName = cFiletxt[idTextFile].Substring(Directory.GetCurrentDirectory().Length + 1);
-                // Lines shorter than 7 characters after trimming are deleted without being sent.
+                // Lines shorter than 7 characters after trimming, and empty files, are deleted without
+                // being sent.
                 // The Substring(6) and Substring(0, 7) calls below rely on this.
                 if (CommandRun.Length >= (7))
                 {
@@ -138,8 +139,8 @@ namespace ElriTra
             }
             //move to next file in library
             idTextFile++;
-            if (idTextFile >= 1000) { idTextFile = 0; }
-            // After the last file of the scan, control goes back to polling.
+            if (idTextFile >= 1000) { idTextFile = nMax; }
+            // After the last file of the scan, or the 1000th, control goes back to polling.
             if (idTextFile >= nMax) { AmpTime2.Stop(); AmpTime.Start(); idTextFile = 0; }
             if (File.Exists("AmpExit.txt")) Close();
         }

@@ -11,7 +11,6 @@ namespace ElriTra
     static partial class Program
     {
 
-        [STAThread]
         private static void ElriTraReadMe()
         {
             
@@ -204,7 +203,7 @@ namespace ElriTra
                 Braralix_Mess("ไม่พบไฟล์ " + MyGlobal.cpFileText);
                 return;
             }
-            // Any type other than "2" to "5" falls through to sending the file name. Types "4" and
+            // Any type other than "2" to "7" falls through to sending the file name. Types "4" and
             // "5" only check that the file exists.
             switch ( MyGlobal.cpType )
             {
@@ -226,6 +225,16 @@ namespace ElriTra
                 case "5":
                     {
                         Send_FileTxt2COM_5(MyGlobal.cpFileText);
+                        break;
+                    }
+                case "6":
+                    {
+                        Send_FileTxt2COM_6(MyGlobal.cpFileText);
+                        break;
+                    }
+                case "7":
+                    {
+                        Send_FileTxt2COM_7(MyGlobal.cpFileText);
                         break;
                     }
                 default:
@@ -273,6 +282,20 @@ namespace ElriTra
                         if (File.Exists("txtact.txt")) Send_FileTxt2COM_5("txtact.txt");
                         if (File.Exists("txtact2.txt")) Send_FileTxt2COM_5("txtact2.txt");
                         if (File.Exists("txtact3.txt")) Send_FileTxt2COM_5("txtact3.txt");
+                        break;
+                    }
+                case "6":
+                    {
+                        if (File.Exists("txtact.txt")) Send_FileTxt2COM_6("txtact.txt");
+                        if (File.Exists("txtact2.txt")) Send_FileTxt2COM_6("txtact2.txt");
+                        if (File.Exists("txtact3.txt")) Send_FileTxt2COM_6("txtact3.txt");
+                        break;
+                    }
+                case "7":
+                    {
+                        if (File.Exists("txtact.txt")) Send_FileTxt2COM_7("txtact.txt");
+                        if (File.Exists("txtact2.txt")) Send_FileTxt2COM_7("txtact2.txt");
+                        if (File.Exists("txtact3.txt")) Send_FileTxt2COM_7("txtact3.txt");
                         break;
                     }
                 default:
@@ -418,6 +441,7 @@ namespace ElriTra
 /// A leftover stop signal from an earlier run is removed first, so that "D" only affects the run
 /// that follows it.
 /// </summary>
+[STAThread]
 static void Main(string[] args)
         {
             if (File.Exists("AmpExit.txt"))  {

@@ -202,14 +202,14 @@ namespace ElriTra
             sp1.Close();
         }
         /// <summary>
-        /// Returns only the first line, or null for an empty file.
+        /// Returns only the first line, or an empty string for an empty file.
         /// </summary>
         private static string ReadTxtFile(string aFile)
         {
             System.IO.StreamReader fin = new System.IO.StreamReader(aFile);
             String fstr = fin.ReadLine();
             fin.Close();
-            return fstr;
+            return fstr ?? "";
         }
     }
 }
