@@ -35,6 +35,8 @@ namespace Tests
             Assert.False(File.Exists(Path.Combine(d, "_Thai.log")));
 
             Assert.Single(Host.Run("LastFile", d, "0 nothere txt", "OK"));
+            Assert.Single(Host.Run("LastFile", d, @"0 D:\\Bdpos pdf", "OK"));
+            Assert.False(File.Exists(Path.Combine(d, "_lastFL.pdf")));
         }
     }
 
@@ -83,6 +85,7 @@ namespace Tests
         [Fact]
         public void Printers_CAnd4_ListThemAndKeepHavFilesInStep()
         {
+            File.Delete(F("Data/Filehave.dir"));
             File.WriteAllText(F("dpreview.hav"), "");
             Assert.Empty(Host.Run("utilpok", d, "C 0"));
             Assert.Subset(File.ReadAllLines(F("Print.txt")).ToHashSet(), new[] { "PDF", "PREVIEW", "Office" }.ToHashSet());
@@ -106,6 +109,7 @@ namespace Tests
         [Fact]
         public void Sound_9PlaysOnce_8LoopsUnderABox_BusyMarkerAndMissingWav()
         {
+            Directory.Delete(F("Temp"));
             Assert.Single(Host.Run("utilpok", d, "9", "OK"));
             Assert.True(File.Exists(F("Data/FileHave.dir")));
             Assert.True(new FileInfo(F("sound.raw")).Length > 0);

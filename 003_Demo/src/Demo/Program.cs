@@ -39,6 +39,8 @@ namespace Demo
        {
         DirectoryInfo YourDir = new DirectoryInfo(lg2);
         FileInfo info = GetNewestFile(YourDir,lg3);
+        // A folder without such a file shows a message, and nothing is copied.
+        if (info == null) { Pok_Mess("ไม่พบไฟล์นามสกุล " + lg3 + " ในโพลเดอร์ " + lg2); return; }
         
         string DirDesShot = "_lastFL."+lg3;
         string DesThai = "_Thai."+lg3;

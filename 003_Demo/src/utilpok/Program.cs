@@ -97,7 +97,9 @@ namespace utilpok
 
             oTW.Close();
             // Each .hav file exists only while its printer is installed, so other programs can
-            // test for the printer by checking the file.
+            // test for the printer by checking the file. It is a copy of the placeholder
+            // Data\Filehave.dir, made empty here when missing.
+            if (!File.Exists("Data\\Filehave.dir")) { Directory.CreateDirectory("Data"); File.Create("Data\\Filehave.dir").Close(); }
             if (nOkPDF == 1) File.Copy("Data\\Filehave.dir", "pdf.hav",true); else { if (File.Exists("pdf.hav")) File.Delete("pdf.hav"); }
             if (nOkPRV == 1) File.Copy("Data\\Filehave.dir", "preview.hav",true); else { if (File.Exists("preview.hav")) File.Delete("preview.hav"); }
             if (nOkDP == 1) File.Copy("Data\\Filehave.dir", "dpreview.hav",true); else { if (File.Exists("dpreview.hav")) File.Delete("dpreview.hav"); }
@@ -129,7 +131,8 @@ namespace utilpok
         {
             // Temp\_sound.tmp acts as a busy marker: while one alert is playing, a second call
             // returns at once instead of starting another sound. It is created before playing and
-            // deleted afterwards, so it marks only the time the sound is running.
+            // deleted afterwards, even when playing fails, so it marks only the time the sound is
+            // running.
             if (File.Exists("Temp\\_sound.tmp")) return;
             if (!File.Exists("_sound.wav")) { Braralix_Mess("ไม่พบไฟล์ _sound.wav"); return; }
             if (!Directory.Exists("Data")) { Directory.CreateDirectory("Data"); Braralix_Mess("สร้างโพลเดอร์ DATA"); }
@@ -137,22 +140,26 @@ namespace utilpok
             // file will do as the source for the copies below.
             if (!File.Exists("Data\\FileHave.dir")) { File.Copy("_sound.wav", "Data\\FileHave.dir"); Braralix_Mess("สร้างไฟล์ Data\\FileHave.dir"); }
 
+            if (!Directory.Exists("Temp")) Directory.CreateDirectory("Temp");
             File.Copy("Data\\FileHave.dir", "Temp\\_sound.tmp");
-            var cOpen = new SoundPlayer("_sound.wav");
-            if (nfOption == 1)
+            try
             {
-                cOpen.PlayLooping();
-                MessageBox.Show("ปิดเสียงเตือน", "ปิดเสียง",
-                    MessageBoxButtons.OK, MessageBoxIcon.Error);
-                cOpen.Stop();
+                var cOpen = new SoundPlayer("_sound.wav");
+                if (nfOption == 1)
+                {
+                    cOpen.PlayLooping();
+                    MessageBox.Show("ปิดเสียงเตือน", "ปิดเสียง",
+                        MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    cOpen.Stop();
+                }
+                if (nfOption == 2)
+                {
+                    // PlaySync blocks until the sound ends once, so no message box is needed to stop
+                    // it.
+                    cOpen.PlaySync();
+                }
             }
-            if (nfOption == 2)
-            {
-                // PlaySync blocks until the sound ends once, so no message box is needed to stop
-                // it.
-                cOpen.PlaySync();
-            }
-            File.Delete("Temp\\_sound.tmp");
+            finally { File.Delete("Temp\\_sound.tmp"); }
 
 
         }//_SoundOpen
