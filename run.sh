@@ -5,10 +5,8 @@
 set -e
 top=$(cd "$(dirname "$0")" && pwd)
 case "$1" in
-    _Original) src=001_Original/src ;;
-    ElriTra) src=002_ElriTra/src ;;
-    LastFile) src=003_Demo/src/Demo ;;
-    Prn4Defa|utilpok) src=003_Demo/src/$1 ;;
+    _Original|ElriTra|Prn4Defa|utilpok) src=$1 ;;
+    LastFile) src=Demo ;;
     *) echo "usage: ./run.sh _Original|ElriTra|LastFile|Prn4Defa|utilpok [ARGS...]" >&2; exit 2 ;;
 esac
 . "$top/stubs/host.sh"

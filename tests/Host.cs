@@ -19,9 +19,8 @@ namespace Tests
         public static readonly string Root = FindRoot();
         static readonly Dictionary<string, string> Src = new Dictionary<string, string>
         {
-            ["_Original"] = "001_Original/src", ["ElriTra"] = "002_ElriTra/src",
-            ["LastFile"] = "003_Demo/src/Demo", ["Prn4Defa"] = "003_Demo/src/Prn4Defa",
-            ["utilpok"] = "003_Demo/src/utilpok",
+            ["_Original"] = "_Original", ["ElriTra"] = "ElriTra", ["LastFile"] = "Demo",
+            ["Prn4Defa"] = "Prn4Defa", ["utilpok"] = "utilpok",
         };
 
         static string FindRoot()
