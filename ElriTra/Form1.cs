@@ -33,9 +33,9 @@ namespace ElriTra
             else { cSound.Checked = false; }
             if (cSound.Checked)
             {
-                SoundPlayer Chilkat = new SoundPlayer();
-                Chilkat.SoundLocation = "C:\\Windows\\Media\\Alarm01.wav";
-                Chilkat.Play();
+                SoundPlayer player = new SoundPlayer();
+                player.SoundLocation = "C:\\Windows\\Media\\Alarm01.wav";
+                player.Play();
             }
             cText1.Text = ""; cText2.Text = ""; cText3.Text = "Open : " + DateTime.Now.ToString(); cTime.Text = "";
             cStart.Enabled = false;
@@ -92,9 +92,9 @@ namespace ElriTra
             {
                 if (cSound.Checked)
                 {
-                    SoundPlayer Chilkat = new SoundPlayer();
-                    Chilkat.SoundLocation = "C:\\Windows\\Media\\Windows Ding.wav";
-                    Chilkat.Play();
+                    SoundPlayer player = new SoundPlayer();
+                    player.SoundLocation = "C:\\Windows\\Media\\Windows Ding.wav";
+                    player.Play();
                 }
                 string[] lines = System.IO.File.ReadAllLines(cFiletxt[idTextFile]);
                 CommandRun = lines.Length > 0 ? lines[0].Trim() : "";
@@ -104,7 +104,7 @@ namespace ElriTra
                 // Lines shorter than 7 characters after trimming, and empty files, are deleted without
                 // being sent.
                 // The Substring(6) and Substring(0, 7) calls below rely on this.
-                if (CommandRun.Length >= (7))
+                if (CommandRun.Length >= 7)
                 {
                     // Type "0" sends nothing but still updates the display, logs and deletes the
                     // file. Any type not listed uses format 1.
@@ -149,9 +149,9 @@ namespace ElriTra
         {
             AmpTime.Start(); AmpTime2.Start();
             //sound
-            SoundPlayer Chilkat = new SoundPlayer();
-            Chilkat.SoundLocation = "C:\\Windows\\Media\\ringout.wav";
-            Chilkat.Play();
+            SoundPlayer player = new SoundPlayer();
+            player.SoundLocation = "C:\\Windows\\Media\\ringout.wav";
+            player.Play();
             cStart.Enabled = false;
             cStop.Enabled = true;
         }
@@ -159,9 +159,9 @@ namespace ElriTra
         {
             AmpTime.Stop(); AmpTime2.Stop();
             //sound
-            SoundPlayer Chilkat = new SoundPlayer();
-            Chilkat.SoundLocation = "C:\\Windows\\Media\\ringout.wav";
-            Chilkat.Play();
+            SoundPlayer player = new SoundPlayer();
+            player.SoundLocation = "C:\\Windows\\Media\\ringout.wav";
+            player.Play();
             cStop.Enabled = false;
             cStart.Enabled = true;
         }

@@ -437,12 +437,12 @@ namespace ElriTra
 
         
 
-/// <summary>
-/// A leftover stop signal from an earlier run is removed first, so that "D" only affects the run
-/// that follows it.
-/// </summary>
-[STAThread]
-static void Main(string[] args)
+        /// <summary>
+        /// A leftover stop signal from an earlier run is removed first, so that "D" only affects
+        /// the run that follows it.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
         {
             if (File.Exists("AmpExit.txt"))  {
                 File.Delete("AmpExit.txt");

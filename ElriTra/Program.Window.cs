@@ -21,7 +21,6 @@ namespace ElriTra
         /// (17) S   AMPVALLEI
         /// (20) S   AMPVALLEIXX
         /// </summary>
-        [STAThread]
         static void MainWindow()
         {
             Application.EnableVisualStyles();
@@ -36,9 +35,9 @@ namespace ElriTra
         }
         static void WarnTxT(string str)
         {
-            System.Media.SoundPlayer Chilkat = new System.Media.SoundPlayer();
-            Chilkat.SoundLocation = "C:\\Windows\\Media\\Windows Info.WAV";
-            Chilkat.Play();
+            SoundPlayer player = new SoundPlayer();
+            player.SoundLocation = "C:\\Windows\\Media\\Windows Info.WAV";
+            player.Play();
             MessageBox.Show(str);
         }
         /// <summary>
@@ -56,12 +55,10 @@ namespace ElriTra
             if (File.Exists(asFile))
             {
                 System.IO.File.AppendAllText(MyGlobal.txtwrite, asFile + ">>" + ReadTxtFile(asFile) + Environment.NewLine);
-                char txtBAT;
                 char[] txtCommandtxt = ReadTxtFile(asFile).ToCharArray();
                 for (int i = 0; i < txtCommandtxt.Length; i++)
                 {
-                    txtBAT = txtCommandtxt[i];
-                    OutCOM.Write(txtBAT.ToString());
+                    OutCOM.Write(txtCommandtxt[i].ToString());
                     if (i % 10 == 0) { System.Threading.Thread.Sleep(500); }
                 }
                 System.Threading.Thread.Sleep(500);
@@ -174,16 +171,14 @@ namespace ElriTra
             if ((sp1.IsOpen) && (File.Exists(asFile)))
             {
                 System.IO.File.AppendAllText(MyGlobal.txtwrite, asFile + ">>" + ReadTxtFile(asFile) + Environment.NewLine);
-                char txtBAT;
                 char[] txtCommandtxt = ReadTxtFile(asFile).ToCharArray();
                 for (int i = 0; i < txtCommandtxt.Length; i++)
                 {
-                    txtBAT = txtCommandtxt[i];
-                    sp1.Write(txtBAT.ToString());
+                    sp1.Write(txtCommandtxt[i].ToString());
                     if (i % 10 == 0) { System.Threading.Thread.Sleep(500); }
                 }
                 System.Threading.Thread.Sleep(500);
-                cfilestr = asFile.Substring(5, asFile.Length - 9); ;
+                cfilestr = asFile.Substring(5, asFile.Length - 9);
             }
             else { cfilestr = ""; }
             return cfilestr;
