@@ -82,7 +82,7 @@ namespace Special
         {
             if (!lDebugRun) return;
 
-            int F1 = 0;
+            int nFound = 0;
 
             cTemp = cCompare.Trim().ToLower();
             cTemp2 = cWordDebug.Trim().ToLower();
@@ -90,18 +90,18 @@ namespace Special
             // An empty filter makes every call show its message.
             if (cTemp2 == "")
             {
-                F1 = 1;
+                nFound = 1;
             }
             else
             {
                 // Matching is a lowercase substring test against the whole filter, so "main"
                 // matches both entries and "ai" matches too.
-                F1 = cTemp2.IndexOf(cTemp);
+                nFound = cTemp2.IndexOf(cTemp);
             }
 
 
 
-            if (F1 >= 0)
+            if (nFound >= 0)
             {
                 cTemp = cCompare.Trim() + "   " + cShow.Trim();
                 cTemp = cTemp + Program.T(3) + "No = ออกจากโปรแกรม";

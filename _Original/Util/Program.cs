@@ -102,16 +102,16 @@ namespace Util
 
             // Started hidden and not waited on, so the caller returns as soon as the process
             // launches. Its output is read and dropped, so that a full pipe does not hold it.
-            Process macII = new Process();
-            macII.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;    //Hide it
-            macII.StartInfo.FileName = mArg_1.Trim();
-            macII.StartInfo.Arguments = mArg_2.Trim();
-            macII.StartInfo.UseShellExecute = false;
-            macII.StartInfo.CreateNoWindow = true;
-            macII.StartInfo.RedirectStandardOutput = true;
-            macII.StartInfo.RedirectStandardInput = true;
-            macII.Start();
-            macII.BeginOutputReadLine();
+            Process process = new Process();
+            process.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;    //Hide it
+            process.StartInfo.FileName = mArg_1.Trim();
+            process.StartInfo.Arguments = mArg_2.Trim();
+            process.StartInfo.UseShellExecute = false;
+            process.StartInfo.CreateNoWindow = true;
+            process.StartInfo.RedirectStandardOutput = true;
+            process.StartInfo.RedirectStandardInput = true;
+            process.Start();
+            process.BeginOutputReadLine();
 
 
         }
@@ -151,7 +151,7 @@ namespace Util
             // An empty or blank reply or end of input counts as No.
             if (o is null || o.Trim() == "")
             {
-                o = "" + "N";
+                o = "N";
             }
 
             // Only the first character decides, so "yes" and "y" both confirm.
@@ -291,7 +291,6 @@ namespace Util
         // ,เรียกใช้คำสั่งตรงๆ
         public static void ExecuteCommand(string command)
         {
-            int exitCode;
             ProcessStartInfo processInfo;
             Process process;
 
@@ -303,8 +302,6 @@ namespace Util
 
             process = Process.Start(processInfo);
             process.WaitForExit();
-
-            exitCode = process.ExitCode;
 
             process.Close();
         }
@@ -509,7 +506,6 @@ namespace Util
             string currentDirectory = Directory.GetCurrentDirectory();
             // The quotes keep a URL that contains spaces as a single argument.
             URLname = "\""+ URLname.Trim() + "\"";
-            URLname = URLname.Trim();
 
             string ChromeAddress = @"C:\Program Files\Google\Chrome\Application";
             string EDGEAddress = @"C:\Program Files (x86)\Microsoft\Edge\Application";
