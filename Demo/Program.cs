@@ -42,25 +42,25 @@ namespace Demo
         // A folder without such a file shows a message, and nothing is copied.
         if (info == null) { Pok_Mess("ไม่พบไฟล์นามสกุล " + lg3 + " ในโพลเดอร์ " + lg2); return; }
         
-        string DirDesShot = "_lastFL."+lg3;
+        string DesLastFL = "_lastFL."+lg3;
         string DesThai = "_Thai."+lg3;
         
         // The copy lands in the working directory with a fixed name and overwrites the last run's
         // copy, so each run keeps only one result.
-        File.Copy(info.FullName, DirDesShot, true); 
+        File.Copy(info.FullName, DesLastFL, true); 
          
         if (lg1=="1")
         {   
            Pok_Mess("สรุป"+Environment.NewLine+Environment.NewLine+
                 "File:"+info.FullName+Environment.NewLine+Environment.NewLine+
                 info.Name + Environment.NewLine+Environment.NewLine+ "Date:" + info.LastWriteTime.ToString() + Environment.NewLine+Environment.NewLine+
-                "===>"+DirDesShot+Environment.NewLine+Environment.NewLine+"===>"+DesThai);
+                "===>"+DesLastFL+Environment.NewLine+Environment.NewLine+"===>"+DesThai);
         }
         
         //--------save file---------
         if (lg3.ToLower()=="txt")
         {
-         StreamReader objReader = new StreamReader(DirDesShot);
+         StreamReader objReader = new StreamReader(DesLastFL);
          // The second copy is written in the system ANSI code page, so the text can be read by
          // tools that expect it.
          StreamWriter objWriter = new StreamWriter(DesThai,false,Encoding.Default);

@@ -58,10 +58,7 @@ namespace utilpok
         /// </summary>
         private static void Make4Folder(String cfFolder, Int32 nfWarn)
         {
-            Boolean nOkExist;
-
-            nOkExist = Directory.Exists(cfFolder);
-            if (!nOkExist)
+            if (!Directory.Exists(cfFolder))
             {
                 Directory.CreateDirectory(cfFolder);
                 if (nfWarn == 1) MessageBox.Show("สร้างโพลเดอร์ " + cfFolder + " สำเร็จ", "",
@@ -79,7 +76,6 @@ namespace utilpok
         {
 
             Int32 nOkPDF, nOkPRV, nOkDP;
-            nOkPDF = nfWarnShow; nOkPRV = nfWarnShow; nOkDP = nfWarnShow;
             nOkPDF = 0; nOkPRV = 0; nOkDP = 0;
             // Print.txt is relative to the current folder and rewritten from scratch on every run.
             TextWriter oTW = new StreamWriter("Print.txt");
@@ -198,7 +194,7 @@ namespace utilpok
         }//ChgTmpFLE2OTher
 
 
-        private static void ChgTmpPDF2OTher(Int32 ncOtherFileName, String cOtherFileName)
+        private static void ChgTmpPDF2OTher(Int32 nfOption, String cOtherFileName)
         {
 
             if (!File.Exists("pdf4ok.txt")) { TextWriter oTW = new StreamWriter("pdf4ok.txt"); oTW.WriteLine("PDF Build -->OK"); oTW.Close(); }
@@ -210,7 +206,7 @@ namespace utilpok
             if (!Directory.Exists("D:\\Temp")) Directory.CreateDirectory("D:\\Temp");
             if (!File.Exists("D:\\Temp\\FileHave.dir")) File.Copy("pdf4ok.txt", "D:\\Temp\\FileHave.dir");
 
-            if (ncOtherFileName.ToString() == "1") //Only Rename + Number
+            if (nfOption == 1) //Only Rename + Number
             {
 				String TmpChar=null;
 				String OtherTmpFile=null;
@@ -223,7 +219,7 @@ namespace utilpok
                     if (!File.Exists(OtherTmpFile + ".pdf")) { cOtherFileName = OtherTmpFile; break; }
                 }
 
-            }//ncOtherFileName==1
+            }//nfOption==1
 
             // The order matters: the PDF is copied out first, pdf2ok.txt is then made to match
             // whether a source PDF existed, and only last is the source removed, so pdf2ok.txt
@@ -301,7 +297,6 @@ namespace utilpok
             if (args.Length == 0) { UtilBRARALIXReadMe(); return; }
 
             CmdFunc = args[0];
-            CmdPrm1 = "";
 
             // Everything after the command is joined back with single spaces, so a folder or
             // message containing spaces arrives as one parameter, e.g. args "3 My Docs" give
